@@ -114,10 +114,10 @@ public class Zoombie : MonoBehaviour {
 	
 	public float calAngle(Vector2 A, Vector2 B, Vector2 C)
 	{
-		Vector2 BA = B + A;
-		Vector2 BC = B + C;
+		Vector2 BA = A - B;
+		Vector2 BC = C - B;
 		float cross_product = BA.x * BC.x + BA.y * BC.y;
-		float det = BA.x * BC.y + BC.x * BA.y;
+		float det = BA.x * BC.y - BA.y * BC.x;
 
 		//angle converted to degrees
 		float angle = Mathf.Atan2(det, cross_product);

@@ -32,6 +32,7 @@ public class rotate : MonoBehaviour {
 	
 	public void DisActiveDoll()
 	{
+		doll.SetActive(false);
 	}
 	
 	/// <summary>
