@@ -49,6 +49,16 @@ static class Game {
 		Run(0);
 	}
 
+	// Counts down, spins for at least the given seconds, then taps Throw once the yaw is between
+	// from and to (the throw frame turns it a few degrees more).
+	public static void Throw(float from, float to, float spin = 0) {
+		Run(3.1f + spin);
+		Transform man = Find("stickman").transform;
+		for (int i = 0; i < 300 && !(man.eulerAngles.y > from && man.eulerAngles.y < to); i++)
+			Run(0);
+		Press("throw");
+	}
+
 	public static string Log(Action action) {
 		var output = new StringWriter();
 		TextWriter console = Console.Out;
