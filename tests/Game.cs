@@ -21,10 +21,6 @@ static class Game {
 			Engine.Frame(1f / 30);
 	}
 
-	public static GameObject Find(string name) {
-		return GameObject.Find(name);
-	}
-
 	// The doll, whose name the symbol and the manager's children share.
 	public static GameObject Doll() {
 		return FindObject<Zoombie>().gameObject;
@@ -53,10 +49,17 @@ static class Game {
 	// from and to (the throw frame turns it a few degrees more).
 	public static void Throw(float from, float to, float spin = 0) {
 		Run(3.1f + spin);
-		Transform man = Find("stickman").transform;
+		Transform man = GameObject.Find("stickman").transform;
 		for (int i = 0; i < 300 && !(man.eulerAngles.y > from && man.eulerAngles.y < to); i++)
 			Run(0);
 		Press("throw");
+	}
+
+	// A good throw, then Run held from the next frames on.
+	public static void ThrowAndHoldRun(float spin = 0) {
+		Throw(210, 300, spin);
+		Run(0.1f);
+		Press("run", hold: true);
 	}
 
 	public static string Log(Action action) {

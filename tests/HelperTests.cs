@@ -17,7 +17,7 @@ public class HelperTests {
 	public void DisActiveDoll_deactivates_the_doll() {
 		Game.Load();
 		GameObject doll = Game.Doll();
-		Game.Find("SpinningSymbol").SendMessage("DisActiveDoll");
+		GameObject.Find("SpinningSymbol").SendMessage("DisActiveDoll");
 		Assert.False(doll.activeInHierarchy);
 	}
 }

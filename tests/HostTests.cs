@@ -20,7 +20,7 @@ public class HostTests {
 	public void moveToTop_starts_the_top_activity() {
 		Game.Load();
 		AndroidJavaObject.calls.Clear();
-		Game.Find("GameManager").SendMessage("moveToTop");
+		GameObject.Find("GameManager").SendMessage("moveToTop");
 		Assert.Equal(new[] { "static startTopActivity()" }, AndroidJavaObject.calls);
 		Assert.Equal(0, Time.timeScale);
 	}
@@ -40,12 +40,12 @@ public class HostTests {
 		Assert.Equal(1, Time.timeScale);
 		foreach (string leave in new[] { "resume", "top" }) {
 			Game.Run(0);
-			GameObject manager = Game.Find("GameManager");
+			GameObject manager = GameObject.Find("GameManager");
 			Game.Press("pause");
 			Game.Run(0);
 			Game.Press(leave);
 			Assert.Equal(1, Time.timeScale);
-			Assert.Equal(leave == "top", Game.Find("GameManager") != manager);
+			Assert.Equal(leave == "top", GameObject.Find("GameManager") != manager);
 		}
 	}
 
@@ -53,27 +53,27 @@ public class HostTests {
 	public void Coming_back_to_the_app_resumes_or_after_a_game_over_reloads_the_level() {
 		Game.Load();
 		Game.Run(1);
-		GameObject manager = Game.Find("GameManager");
+		GameObject manager = GameObject.Find("GameManager");
 		Engine.Pause(true);
 		Assert.Equal(0, Time.timeScale);
 		Engine.Pause(false);
 		Assert.Equal(1, Time.timeScale);
-		Assert.Same(manager, Game.Find("GameManager"));
+		Assert.Same(manager, GameObject.Find("GameManager"));
 		Game.Throw(20, 150);
 		Game.Run(3.1f);
 		Engine.Pause(true);
 		Engine.Pause(false);
 		Assert.Equal(1, Time.timeScale);
-		Assert.NotSame(manager, Game.Find("GameManager"));
+		Assert.NotSame(manager, GameObject.Find("GameManager"));
 	}
 
 	[Fact]
 	public void Touch_actions_log_and_removeParent_detaches_the_managers_dolls() {
 		Game.Load();
-		GameObject touch = Game.Find("TouchHandler");
+		GameObject touch = GameObject.Find("TouchHandler");
 		Assert.Contains("throw action", Game.Log(() => touch.SendMessage("throwAction")));
 		Assert.Contains("run action", Game.Log(() => touch.SendMessage("runAction")));
-		GameObject manager = Game.Find("GameManager");
+		GameObject manager = GameObject.Find("GameManager");
 		Transform child = manager.transform.FindChild("zoombie");
 		manager.SendMessage("removeParent");
 		Assert.Null(child.parent);

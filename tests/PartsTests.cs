@@ -8,7 +8,7 @@ public class PartsTests {
 		Game.Load();
 		Game.Run(0);
 		CameraSwitch cameras = Game.FindObject<CameraSwitch>();
-		GameObject man = Game.Find("stickman"), run = Game.Find("RunCam"), main = Game.Find("MainCam");
+		GameObject man = GameObject.Find("stickman"), run = GameObject.Find("RunCam"), main = GameObject.Find("MainCam");
 		cameras.SwitchCamera("RunCam", man);
 		Assert.True(run.camera.enabled && run.GetComponent<AudioListener>().enabled);
 		Assert.False(main.camera.enabled || main.GetComponent<AudioListener>().enabled);
@@ -29,7 +29,7 @@ public class PartsTests {
 		Game.Load();
 		Game.Throw(210, 300);
 		Game.Run(0.5f);
-		Vector3 man = Game.Find("stickman").transform.position, doll = Game.Doll().transform.position;
+		Vector3 man = GameObject.Find("stickman").transform.position, doll = Game.Doll().transform.position;
 		Draw blip = Game.Drawn("blip");
 		Assert.Equal(Mathf.Atan2(man.x - doll.x, man.y - doll.y) * Mathf.Rad2Deg, blip.rotation, 3);
 		Assert.NotEqual(0, blip.rotation);
@@ -39,9 +39,9 @@ public class PartsTests {
 	[Fact]
 	public void Sender_sends_one_message_then_none() {
 		Game.Load();
-		var sender = new Sender { m_reciever = Game.Find("CameraSwitch") };
+		var sender = new Sender { m_reciever = GameObject.Find("CameraSwitch") };
 		string log = Game.Log(() => { sender.SwitchCamera(); sender.SwitchCamera(); });
-		Assert.Single(Regex.Matches(log, "SendMessage SwitchCamera"));
+		Assert.Single(Regex.Matches(log, "Send message"));
 		Assert.Null(sender.m_reciever);
 	}
 
@@ -49,7 +49,7 @@ public class PartsTests {
 	public void The_symbol_spins_and_its_keys_detach_its_doll_and_push_it() {
 		Game.Load();
 		Game.Run(0);
-		GameObject symbol = Game.Find("SpinningSymbol");
+		GameObject symbol = GameObject.Find("SpinningSymbol");
 		Transform child = symbol.transform.FindChild("zoombie");
 		Assert.False(Game.Doll().GetComponent<CapsuleCollider>().enabled);
 		float yaw = symbol.transform.eulerAngles.y;

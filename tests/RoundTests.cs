@@ -5,7 +5,7 @@ using Xunit;
 
 public class RoundTests {
 	static GameManager Manager => Game.FindObject<GameManager>();
-	static GameObject Man => Game.Find("stickman");
+	static GameObject Man => GameObject.Find("stickman");
 
 	[Fact]
 	public void Countdown_draws_3_2_1_a_second_each_then_the_stickman_spins() {
@@ -20,7 +20,7 @@ public class RoundTests {
 		Assert.Equal(1, Man.GetComponent<StickMan>().getStatus());
 		Assert.Equal("rotate", Man.animation.playing);
 		Assert.True(Man.GetComponent<StickMan>().mStartSound.isPlaying);
-		Assert.NotNull(Game.Find("throwHintText"));
+		Assert.NotNull(GameObject.Find("throwHintText"));
 		Assert.NotNull(Game.Drawn("throw"));
 	}
 
@@ -34,9 +34,9 @@ public class RoundTests {
 		Assert.True(doll.GetComponent<CapsuleCollider>().enabled);
 		Assert.True(doll.rigidbody.velocity.x < 0 && doll.rigidbody.velocity.y > 0);
 		Assert.False(doll.GetComponent<Zoombie>().throwWrongAngle());
-		Assert.False(Game.Find("EndCam").camera.enabled);
-		Assert.True(Game.Find("RunCam").camera.enabled);
-		Assert.Equal(Man.transform, Game.Find("RunCam").transform.parent);
+		Assert.False(GameObject.Find("EndCam").camera.enabled);
+		Assert.True(GameObject.Find("RunCam").camera.enabled);
+		Assert.Equal(Man.transform, GameObject.Find("RunCam").transform.parent);
 	}
 
 	[Fact]
@@ -45,7 +45,7 @@ public class RoundTests {
 		Game.Throw(20, 150);
 		Assert.True(Game.Doll().GetComponent<Zoombie>().throwWrongAngle());
 		Assert.Contains("lose - wrong angle", Game.Log(() => Game.Run(0)));
-		Assert.NotNull(Game.Find("gameoverText"));
+		Assert.NotNull(GameObject.Find("gameoverText"));
 	}
 
 	[Theory]
@@ -53,9 +53,7 @@ public class RoundTests {
 	[InlineData(true)]
 	public void Holding_run_runs_and_releasing_it_slows_the_stickman_on_device_and_in_editor(bool editor) {
 		Game.Load(editor);
-		Game.Throw(210, 300);
-		Game.Run(0.1f);
-		Game.Press("run", hold: true);
+		Game.ThrowAndHoldRun();
 		Game.Run(0.3f);
 		StickMan man = Man.GetComponent<StickMan>();
 		Assert.Equal(3, man.getStatus());
@@ -86,13 +84,13 @@ public class RoundTests {
 		}
 		Engine.Release();
 		Assert.True(next.activeInHierarchy);
-		Assert.NotNull(Game.Find("winParticle"));
+		Assert.NotNull(GameObject.Find("winParticle"));
 		Assert.True(Manager.mWinSound.isPlaying);
 		Assert.Equal(Man.transform, doll.transform.parent);
 		string distance = Mathf.Abs(Man.transform.position.x).ToString("F0");
 		Game.Run(2.1f);
 		Assert.Equal(Vector3.zero, Man.transform.position);
-		Assert.True(Game.Find("MainCam").camera.enabled);
+		Assert.True(GameObject.Find("MainCam").camera.enabled);
 		Assert.Equal(4, GameObject.FindGameObjectsWithTag("rightbackground").Length);
 		Assert.NotNull(Game.Drawn("digit3"));
 		Game.Run(3.2f);
@@ -107,12 +105,12 @@ public class RoundTests {
 		Game.Run(3);
 		Assert.True(doll.GetComponent<Zoombie>().mFailSound.isPlaying);
 		Assert.Equal("fail", doll.animation.playing);
-		Camera fail = Game.Find("EndCam").camera;
+		Camera fail = GameObject.Find("EndCam").camera;
 		Assert.True(fail.enabled);
 		Assert.Equal(25, fail.fieldOfView);
-		Assert.NotNull(Game.Find("crash"));
-		Assert.NotNull(Game.Find("gameoverText"));
-		Assert.Null(Game.Find("stickman"));
+		Assert.NotNull(GameObject.Find("crash"));
+		Assert.NotNull(GameObject.Find("gameoverText"));
+		Assert.Null(GameObject.Find("stickman"));
 	}
 
 	[Fact]
@@ -124,15 +122,13 @@ public class RoundTests {
 		Assert.Equal("tired", doll.animation.playing);
 		Assert.Null(doll.transform.parent);
 		Assert.Equal(2, doll.transform.position.z, 3);
-		Assert.NotNull(Game.Find("gameoverText"));
+		Assert.NotNull(GameObject.Find("gameoverText"));
 	}
 
 	[Fact]
 	public void The_score_shows_the_distance_run() {
 		Game.Load();
-		Game.Throw(210, 300);
-		Game.Run(0.1f);
-		Game.Press("run", hold: true);
+		Game.ThrowAndHoldRun();
 		Game.Run(0.4f);
 		Engine.Release();
 		Game.Run(0);
@@ -142,9 +138,7 @@ public class RoundTests {
 	[Fact]
 	public void Tiles_are_added_a_length_ahead_and_the_one_two_behind_is_destroyed_past_four() {
 		Game.Load();
-		Game.Throw(210, 300, spin: 7);
-		Game.Run(0.1f);
-		Game.Press("run", hold: true);
+		Game.ThrowAndHoldRun(spin: 7);
 		for (int i = 0; i < 300 && Man.transform.position.x > -100; i++)
 			Game.Run(0);
 		Engine.Release();

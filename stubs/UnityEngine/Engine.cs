@@ -162,7 +162,7 @@ namespace UnityEngine
 	}
 
 	public enum KeyCode { A, B }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Stationary, Ended, Canceled }
 
 	public struct Touch
 	{

@@ -204,7 +204,7 @@ namespace UnityEngine
 			set => localRotation = (parent == null ? value : parent.rotation.inverse * value).normalized;
 		}
 
-		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+		public Vector3 eulerAngles => rotation.eulerAngles;
 
 		public void Rotate(Vector3 eulerAngles) => rotation = rotation * Quaternion.Euler(eulerAngles);
 
@@ -226,7 +226,7 @@ namespace UnityEngine
 		public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 	}
 
-	public enum Space { World, Self }
+	public enum Space { World }
 
 	[AttributeUsage(AttributeTargets.Class)]
 	public class AddComponentMenu : Attribute
