@@ -31,7 +31,7 @@ public class Compass: MonoBehaviour {
  
 		// Get the offset between player and target.  
 		float dx = player_pos.x - target_pos.x;  
-		float dz = player_pos.y - target_pos.y;  
+		float dz = player_pos.z - target_pos.z;  
 
 		// Get the angle from the target to center.  
 		angleToTarget = Mathf.Atan2(dx, dz)*Mathf.Rad2Deg;   

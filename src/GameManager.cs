@@ -16,6 +16,7 @@ public class GameManager : MonoBehaviour {
 	
 	public GameStatus mStatus;
 	int CountDownTime = 2000;
+	int mTimeLimit = 2000;
 	
 	public float mSpeed = 2.0f;
 	public GameObject bacgroundPrefab;
@@ -267,9 +268,8 @@ public class GameManager : MonoBehaviour {
 		
 		if(mStatus ==GameStatus.Rotating){
 			timeLeft = Time.time - startTime;
-			// During the first second the ceiling keeps 2000; after that each frame subtracts the
-			// whole elapsed time again, e.g. 1999 at 1.0 s, then 1998 at 1.5 s.
-			CountDownTime = Mathf.CeilToInt(CountDownTime - timeLeft);
+			// Seconds left of the limit, counted from this round's start, e.g. 1999 at 1.5 s.
+			CountDownTime = Mathf.CeilToInt(mTimeLimit - timeLeft);
 		}
 		
 		
@@ -388,7 +388,7 @@ public class GameManager : MonoBehaviour {
 					isShowManual = true;
 				}
 				
-				if(GUI.Button(new Rect(Screen.width/2 - 42, Screen.height/2 - 42, 84, 84), 
+				if(GUI.Button(new Rect(Screen.width/2 - 42*mRatioX, Screen.height/2 - 42*mRatioY, 84*mRatioX, 84*mRatioY), 
 					string.Empty, mResumeStyleButton)){
 					this.resumeGame();
 				}
@@ -445,14 +445,14 @@ public class GameManager : MonoBehaviour {
 	void moveToResult(){
 		Time.timeScale = 0;
 		isGameOver = true;
-		// The host activity must define startActivityResult taking a float; totalLength only grows
-		// in resetGame.
+		// The host activity must define startActivityResult taking a float; the current round's
+		// distance is added, as in the score shown.
 		using (AndroidJavaClass jclass = new AndroidJavaClass("com.unity3d.player.UnityPlayer")){
             Debug.Log("----------cls_UnityPlayer");
             using (AndroidJavaObject jobj = jclass.GetStatic<AndroidJavaObject>("currentActivity"))
             {
                 Debug.Log("----------obj_Activity");
-                jobj.Call("startActivityResult",totalLength);
+                jobj.Call("startActivityResult",totalLength + Mathf.Abs(initStickPos - stickman.transform.position.x));
             }
         }
 	}

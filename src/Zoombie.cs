@@ -157,10 +157,8 @@ public class Zoombie : MonoBehaviour {
 			mFailSound.Play();
 		
 			animation.Play ("fail", PlayMode.StopAll);
-			// Moves the fail camera by the doll's x plus its own y and z, in world space, then
-			// aims it at the doll.
-			mCamera.camera.transform.Translate(transform.position.x, mCamera.camera.transform.position.y, 
-				mCamera.camera.transform.position.z, Space.World);
+			// Moves the fail camera along x by the doll's x, in world space, then aims it at the doll.
+			mCamera.camera.transform.Translate(transform.position.x, 0, 0, Space.World);
 			mCamera.transform.LookAt(transform);
 			mCamera.camera.fieldOfView = 25;
 			mCamera.camera.enabled = true;

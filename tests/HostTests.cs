@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -14,6 +15,16 @@ public class HostTests {
 			Assert.Equal(editor ? new string[0] : new[] { "startActivityResult(0)" }, AndroidJavaObject.calls);
 			Assert.Equal(editor ? 1 : 0, Time.timeScale);
 		}
+		// A miss after a run: the result carries the distance the score shows.
+		Game.Load();
+		Transform man = GameObject.Find("stickman").transform;
+		Game.ThrowAndHoldRun();
+		Game.Run(0.4f);
+		Engine.Release();
+		AndroidJavaObject.calls.Clear();
+		Game.Run(6.1f);
+		Assert.True(man.position.x < -1);
+		Assert.Equal(new[] { "startActivityResult(" + (-man.position.x).ToString(CultureInfo.InvariantCulture) + ")" }, AndroidJavaObject.calls);
 	}
 
 	[Fact]

@@ -27,12 +27,11 @@ public class PartsTests {
 	[Fact]
 	public void The_compass_blip_turns_toward_the_doll() {
 		Game.Load();
-		Game.Throw(210, 300);
-		Game.Run(0.5f);
-		Vector3 man = GameObject.Find("stickman").transform.position, doll = Game.Doll().transform.position;
+		Game.Run(0);
+		Game.Doll().transform.position = new Vector3(-3, 0, 4);
+		Game.Run(0);
 		Draw blip = Game.Drawn("blip");
-		Assert.Equal(Mathf.Atan2(man.x - doll.x, man.y - doll.y) * Mathf.Rad2Deg, blip.rotation, 3);
-		Assert.NotEqual(0, blip.rotation);
+		Assert.Equal(Mathf.Atan2(3, -4) * Mathf.Rad2Deg, blip.rotation, 3);
 		Assert.Equal(new Rect(1152, 0, 128, 128), blip.rect);
 	}
 

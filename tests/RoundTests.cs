@@ -95,6 +95,8 @@ public class RoundTests {
 		Assert.NotNull(Game.Drawn("digit3"));
 		Game.Run(3.2f);
 		Assert.Equal(distance + " M", Manager.mScore.guiText.text);
+		Game.Run(20);
+		Assert.Equal(GameStatus.Rotating, Manager.mStatus);
 	}
 
 	[Fact]
@@ -117,7 +119,9 @@ public class RoundTests {
 	public void Spinning_without_a_throw_runs_out_of_time() {
 		Game.Load();
 		GameObject doll = Game.Doll();
-		Game.Run(3.1f + 13);
+		Game.Run(3.1f + 1999);
+		Assert.Equal(GameStatus.Rotating, Manager.mStatus);
+		Game.Run(1);
 		Assert.Equal("tired", Man.animation.playing);
 		Assert.Equal("tired", doll.animation.playing);
 		Assert.Null(doll.transform.parent);
