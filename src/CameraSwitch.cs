@@ -48,28 +48,28 @@ public class CameraSwitch : MonoBehaviour {
 	
 	public void SwitchCamera(string tag,GameObject parent) {
         //enable the cameras with the given tag and disable the others
-		Camera tmp;
+		Camera cam;
 		for (int i = 0; i < lstCamera.Count; i++) {
-			tmp = (Camera)lstCamera[i];
+			cam = (Camera)lstCamera[i];
 			// Non-matching cameras are detached as well as disabled, so none stays attached to a
 			// previous follow target.
-			if (tmp.tag != tag) {
+			if (cam.tag != tag) {
 				if(changeAudioListener){
 					// While changeAudioListener is true, every cached camera must carry an
 					// AudioListener.
-					tmp.GetComponent<AudioListener>().enabled = false;
+					cam.GetComponent<AudioListener>().enabled = false;
 				}
-				tmp.camera.enabled = false;
-				tmp.transform.parent = null;
+				cam.camera.enabled = false;
+				cam.transform.parent = null;
 				
 			} else {
 				if(changeAudioListener){
-					tmp.GetComponent<AudioListener>().enabled = true;
+					cam.GetComponent<AudioListener>().enabled = true;
 				}
-				tmp.camera.enabled = true;
+				cam.camera.enabled = true;
 				// With a null parent the matching camera keeps its current parent.
 				if(parent)
-					tmp.transform.parent = parent.gameObject.transform;
+					cam.transform.parent = parent.gameObject.transform;
 			}	
 		}
     }
@@ -79,11 +79,11 @@ public class CameraSwitch : MonoBehaviour {
 	/// </summary>
 	public void resetCamera() {
         //restore every camera to its starting position and rotation
-		Camera tmp;
+		Camera cam;
 		for (int i = 0; i < lstCamera.Count; i++) {
-			tmp = (Camera)lstCamera[i];
-			tmp.transform.position = (Vector3)lstLocation[i];
-			tmp.transform.rotation = (Quaternion)lstRotate[i];
+			cam = (Camera)lstCamera[i];
+			cam.transform.position = (Vector3)lstLocation[i];
+			cam.transform.rotation = (Quaternion)lstRotate[i];
 		}
     }
 	

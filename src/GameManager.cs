@@ -48,11 +48,11 @@ public class GameManager : MonoBehaviour {
 	bool isGameOver = false;
 	bool isPause = false;
 	bool isShowManual = false;
-	CameraSwitch sender;
+	CameraSwitch mCameraSwitch;
 	
 	bool isTouchDown = false;
 	float startTime;
-	float timeLeft;	
+	float timeElapsed;	
 	
 	public GUIText gameoverText;
 	public GUIText nextGameText;
@@ -89,7 +89,7 @@ public class GameManager : MonoBehaviour {
 		mStickman = stickman.GetComponent<StickMan>();
 		mZoombie = doll.GetComponent<Zoombie>();
 		mCountDown = mCountDownTimer.GetComponent<CountDownTimer>();
-		sender= switchCam.GetComponent<CameraSwitch>();
+		mCameraSwitch= switchCam.GetComponent<CameraSwitch>();
 		
 		if(Application.isEditor){
 			mSpeed = 2.0f;
@@ -199,7 +199,7 @@ public class GameManager : MonoBehaviour {
 	
 	public void resetGame(){
 		throwHintText.gameObject.SetActive(false);
-		sender.SwitchCamera("MainCam",null);
+		mCameraSwitch.SwitchCamera("MainCam",null);
 		// Must run before the stickman is moved back, or this round's distance would be lost from
 		// the running total.
 		totalLength+=Mathf.Abs(stickman.transform.position.x - initStickPos);
@@ -225,7 +225,7 @@ public class GameManager : MonoBehaviour {
 		mStickman.gameObject.SetActive(true);
 		mWinParticle.gameObject.SetActive(false);
 		this.setActiviteRightFrame(true);
-		sender.resetCamera();
+		mCameraSwitch.resetCamera();
 		
 		mStickman.reset();
 		mZoombie.reset();
@@ -267,9 +267,9 @@ public class GameManager : MonoBehaviour {
 		
 		
 		if(mStatus ==GameStatus.Rotating){
-			timeLeft = Time.time - startTime;
+			timeElapsed = Time.time - startTime;
 			// Seconds left of the limit, counted from this round's start, e.g. 1999 at 1.5 s.
-			CountDownTime = Mathf.CeilToInt(mTimeLimit - timeLeft);
+			CountDownTime = Mathf.CeilToInt(mTimeLimit - timeElapsed);
 		}
 		
 		
@@ -500,7 +500,7 @@ public class GameManager : MonoBehaviour {
 	void throwZoombie () {
 		mStickman.stopRotate();
 		mStickman.throwZoombie(throwForce);
-		sender.SwitchCamera("RunCam",stickman);
+		mCameraSwitch.SwitchCamera("RunCam",stickman);
 		StartCoroutine(checkAddBackgroundIfNeeded());
     }
 	

@@ -116,11 +116,11 @@ public class Zoombie : MonoBehaviour {
 	{
 		Vector2 BA = A - B;
 		Vector2 BC = C - B;
-		float cross_product = BA.x * BC.x + BA.y * BC.y;
+		float dot_product = BA.x * BC.x + BA.y * BC.y;
 		float det = BA.x * BC.y - BA.y * BC.x;
 
 		//angle converted to degrees
-		float angle = Mathf.Atan2(det, cross_product);
+		float angle = Mathf.Atan2(det, dot_product);
 		angle = angle * 180 / 3.141592654f;
 		if(angle < 0)
 		{
