@@ -31,8 +31,8 @@ public class CameraSwitch : MonoBehaviour {
 	void initCamera() {
         
 		lstCamera = new ArrayList();
-		lstLocation = new System.Collections.ArrayList();
-		lstRotate = new System.Collections.ArrayList();
+		lstLocation = new ArrayList();
+		lstRotate = new ArrayList();
 		// FindObjectsOfType returns only active objects, so cameras that are inactive at Start are
 		// never cached or reset.
 		foreach (Camera cam in FindObjectsOfType(typeof(Camera))) 

@@ -27,8 +27,6 @@ public class Compass: MonoBehaviour {
 		Vector3 player_pos = playerController.transform.position;
 		Vector3 target_pos = targetController.transform.position;
  
-		float distance = Vector3.Distance(target_pos, player_pos);  
- 
 		// Get the offset between player and target.  
 		float dx = player_pos.x - target_pos.x;  
 		float dz = player_pos.z - target_pos.z;  

@@ -36,8 +36,7 @@ public class CountDownTimer : MonoBehaviour {
     	// Elapsed time is truncated to whole seconds: with 3, 0–0.99 s shows 3, 1–1.99 s shows 2,
     	// 2–2.99 s shows 1, and at 3 s it finishes.
     	int elapsed = (int)(Time.time - countdownTimerStartTime);
-    	int remaining = countdownTimerDelay - elapsed;
-    	return remaining;
+    	return countdownTimerDelay - elapsed;
 	}
 	
 	Texture2D CountdownTimerImage() {

@@ -82,8 +82,8 @@ public class GameManager : MonoBehaviour {
 		isPause = false;
 
 		// GUI rects are laid out for 1280×720 and scaled, e.g. 1920×1080 gives 1.5 on both axes.
-		mRatioX = ((float)Screen.width)/mDesignWidth*1.0f;
-		mRatioY = ((float)Screen.height)/mDesignHeight;
+		mRatioX = Screen.width/mDesignWidth;
+		mRatioY = Screen.height/mDesignHeight;
 		Debug.Log("ratioX: "+mRatioX + " ratioY: "+ mRatioY);
 		this.initBackground();
 		mStickman = stickman.GetComponent<StickMan>();
@@ -205,9 +205,9 @@ public class GameManager : MonoBehaviour {
 		totalLength+=Mathf.Abs(stickman.transform.position.x - initStickPos);
 		
 		stickman.transform.localPosition = new Vector3(initStickPos,0,0);
-		stickman.transform.rotation = this.getRotate(new Vector3(0,0,0));
+		stickman.transform.rotation = this.getRotate(Vector3.zero);
 		stickman.rigidbody.constraints = RigidbodyConstraints.FreezePositionY;
-		stickman.rigidbody.velocity = new Vector3(0,0,0);
+		stickman.rigidbody.velocity = Vector3.zero;
 
 		doll.transform.position = stickman.transform.position;
 
@@ -216,7 +216,7 @@ public class GameManager : MonoBehaviour {
 		
 		doll.transform.rotation = stickman.transform.rotation;
 		doll.rigidbody.constraints = RigidbodyConstraints.None;
-		doll.rigidbody.velocity = new Vector3(0,0,0);
+		doll.rigidbody.velocity = Vector3.zero;
 		
 		doll.rigidbody.useGravity = false;
 		
@@ -337,7 +337,7 @@ public class GameManager : MonoBehaviour {
 				
 		float covered = Mathf.Abs(initStickPos - stickman.transform.position.x);
 		// Score is earlier rounds plus this round, e.g. 120.4 + 35.7 shows "156 M".
-		mScore.guiText.text = ""+ (totalLength+ covered).ToString("F0") + " M";
+		mScore.guiText.text = (totalLength+ covered).ToString("F0") + " M";
     }
 		
 	

@@ -121,7 +121,7 @@ public class Zoombie : MonoBehaviour {
 
 		//angle converted to degrees
 		float angle = Mathf.Atan2(det, dot_product);
-		angle = angle * 180 / 3.141592654f;
+		angle = angle * 180 / Mathf.PI;
 		if(angle < 0)
 		{
 			angle += 360.0f;
@@ -165,10 +165,7 @@ public class Zoombie : MonoBehaviour {
 			
 			// The crash effect spawns at the first contact point, with no rotation.
 			ContactPoint contact = col.contacts[0];
-			Quaternion rotation;
-			rotation = new Quaternion();
-			rotation.eulerAngles = new Vector3(0, 0, 0);
-			Instantiate(mCrash, contact.point, rotation);
+			Instantiate(mCrash, contact.point, Quaternion.identity);
 		}
 	}
 	

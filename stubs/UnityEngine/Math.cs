@@ -100,7 +100,8 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
-		public const float Rad2Deg = 180 / MathF.PI;
+		public const float PI = MathF.PI;
+		public const float Rad2Deg = 180 / PI;
 
 		public static float Abs(float f) => MathF.Abs(f);
 		public static int Abs(int value) => Math.Abs(value);
