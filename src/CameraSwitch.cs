@@ -59,17 +59,17 @@ public class CameraSwitch : MonoBehaviour {
 					// AudioListener.
 					cam.GetComponent<AudioListener>().enabled = false;
 				}
-				cam.camera.enabled = false;
+				cam.enabled = false;
 				cam.transform.parent = null;
 				
 			} else {
 				if(changeAudioListener){
 					cam.GetComponent<AudioListener>().enabled = true;
 				}
-				cam.camera.enabled = true;
+				cam.enabled = true;
 				// With a null parent the matching camera keeps its current parent.
 				if(parent)
-					cam.transform.parent = parent.gameObject.transform;
+					cam.transform.parent = parent.transform;
 			}	
 		}
     }

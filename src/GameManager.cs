@@ -114,10 +114,10 @@ public class GameManager : MonoBehaviour {
 			// existing tiles.
 			if(mStatus==GameStatus.Running || mStatus ==GameStatus.Throwing){
 				Debug.Log("hide right frame status "+mStatus);
-				objRightFrame.gameObject.SetActive(false);
+				objRightFrame.SetActive(false);
 			}else{
 				Debug.Log("show right frame");
-				objRightFrame.gameObject.SetActive(true);
+				objRightFrame.SetActive(true);
 			}
 		}
 			
@@ -223,7 +223,7 @@ public class GameManager : MonoBehaviour {
 		nextGameText.gameObject.SetActive(false);
 		gameoverText.gameObject.SetActive(false);
 		mStickman.gameObject.SetActive(true);
-		mWinParticle.gameObject.SetActive(false);
+		mWinParticle.SetActive(false);
 		this.setActiviteRightFrame(true);
 		mCameraSwitch.resetCamera();
 		
@@ -236,7 +236,7 @@ public class GameManager : MonoBehaviour {
 		this.resetBackground();
 		
 		// Stops the flashing and tile loops before the next countdown starts.
-		base.StopAllCoroutines();
+		StopAllCoroutines();
 		this.mStatus = GameStatus.ShowCountDown;
 		isGameOver = false;
 	}
@@ -479,7 +479,7 @@ public class GameManager : MonoBehaviour {
             zombie = null;
             // Detaching changes the child list, so the scan restarts until no "zoombie" child is
             // left.
-            foreach (Transform child in base.transform)
+            foreach (Transform child in transform)
             {
                 if (child.name == "zoombie")
                 {
@@ -552,7 +552,7 @@ public class GameManager : MonoBehaviour {
 		if(Application.platform==RuntimePlatform.Android){
 			Debug.Log("move to result");
 			// Invoke uses scaled time; the result screen is only scheduled on Android.
-			base.Invoke("moveToResult",3);
+			Invoke("moveToResult",3);
 		}
 	}
 	
@@ -573,7 +573,7 @@ public class GameManager : MonoBehaviour {
 			stickman.rigidbody.constraints = RigidbodyConstraints.FreezeAll;
 			
 			this.doll.rigidbody.constraints = RigidbodyConstraints.FreezeAll;
-			mWinParticle.gameObject.SetActive(true);
+			mWinParticle.SetActive(true);
 			mWinParticle.transform.position = this.doll.transform.position;
 			this.doll.transform.position = stickman.transform.position;
 			this.doll.transform.parent = this.stickman.transform;

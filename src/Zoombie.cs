@@ -158,7 +158,7 @@ public class Zoombie : MonoBehaviour {
 		
 			animation.Play ("fail", PlayMode.StopAll);
 			// Moves the fail camera along x by the doll's x, in world space, then aims it at the doll.
-			mCamera.camera.transform.Translate(transform.position.x, 0, 0, Space.World);
+			mCamera.transform.Translate(transform.position.x, 0, 0, Space.World);
 			mCamera.transform.LookAt(transform);
 			mCamera.camera.fieldOfView = 25;
 			mCamera.camera.enabled = true;

@@ -59,7 +59,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get; }
-		public GameObject gameObject => this;
 		public Rigidbody rigidbody => GetComponent<Rigidbody>();
 		public Animation animation => GetComponent<Animation>();
 		public Camera camera => GetComponent<Camera>();
@@ -100,7 +99,6 @@ namespace UnityEngine
 		public override string name { get => gameObject.name; set => gameObject.name = value; }
 		public Rigidbody rigidbody => gameObject.rigidbody;
 		public Animation animation => gameObject.animation;
-		public Camera camera => gameObject.camera;
 		public GUIText guiText => gameObject.guiText;
 
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
